@@ -42,7 +42,8 @@ namespace Sage.UI.AppShell
 			// Activate.
 			_internalBar = new Syncfusion.Windows.Forms.Tools.XPMenus.Bar(_toolBarManager, name);
 			_internalBar.BarStyle = Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle.RotateWhenVertical 
-				| Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle.UseWholeRow;
+				| Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle.UseWholeRow
+				| Syncfusion.Windows.Forms.Tools.XPMenus.BarStyle.Visible;
 		}
 		#region ToolBar Methods
 
@@ -208,14 +209,30 @@ namespace Sage.UI.AppShell
 				// index.
 				_internalBar.BeginGroupAt(((ToolBarItemBase)_toolBarItems[index + 1]).InternalItem);
 			}
-			else if(index - 1 > 0 && _toolBarItems[index - 1] is ToolBarSeparator)
-			{	//insert separator before item
-				_internalBar.BeginGroupAt(((ToolBarItemBase)item).InternalItem);			
-			}
 			else
-			{	//insert item at given index normally
-				_internalBar.Items.Insert(index,((ToolBarItemBase)item).InternalItem);			
+			{	//insert item at the bar's index, which does not count the separators before it
+				_internalBar.Items.Insert(BarIndex(index),((ToolBarItemBase)item).InternalItem);
+
+				if(index - 1 > 0 && _toolBarItems[index - 1] is ToolBarSeparator)
+				{	//insert separator before item
+					//the item that used to follow the separator no longer starts the group
+					_internalBar.RemoveGroupAt(((ToolBarItemBase)_toolBarItems[index + 1]).InternalItem);
+					_internalBar.BeginGroupAt(((ToolBarItemBase)item).InternalItem);
+				}
 			}
+		}
+
+		private int BarIndex(int index)
+		{
+			int barIndex = 0;
+			for(int listIndex = 0; listIndex < index; listIndex++)
+			{
+				if(!(_toolBarItems[listIndex] is ToolBarSeparator))
+				{
+					barIndex++;
+				}
+			}
+			return barIndex;
 		}
 
 		public void Remove( string ID)
