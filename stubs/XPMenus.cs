@@ -220,7 +220,7 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 
 		public void Remove(BarItem item)
 		{
-			if(item != null && _items.Contains(item))
+			if(_items.Contains(item))
 			{
 				_items.Remove(item);
 				item.Changed -= new EventHandler(_bar.OnItemChanged);
