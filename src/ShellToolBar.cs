@@ -159,7 +159,7 @@ namespace Sage.UI.AppShell
 				// A separator has no Syncfusion item of its own, so when the previous entry in the
 				// list is a separator, the group break is drawn by marking this new item as the
 				// start of a group.
-				if( ret - 1 > 0 && _toolBarItems[ret - 1] is ToolBarSeparator )
+				if( ret - 1 >= 0 && _toolBarItems[ret - 1] is ToolBarSeparator )
 				{
 					_internalBar.BeginGroupAt( ((ToolBarItemBase)item).InternalItem);			
 
@@ -213,7 +213,7 @@ namespace Sage.UI.AppShell
 			{	//insert item at the bar's index, which does not count the separators before it
 				_internalBar.Items.Insert(BarIndex(index),((ToolBarItemBase)item).InternalItem);
 
-				if(index - 1 > 0 && _toolBarItems[index - 1] is ToolBarSeparator)
+				if(index - 1 >= 0 && _toolBarItems[index - 1] is ToolBarSeparator)
 				{	//insert separator before item
 					//the item that used to follow the separator no longer starts the group
 					_internalBar.RemoveGroupAt(((ToolBarItemBase)_toolBarItems[index + 1]).InternalItem);
