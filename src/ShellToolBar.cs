@@ -77,11 +77,11 @@ namespace Sage.UI.AppShell
 				bool barVisible = false;
 				// Before Activate the manager has no control for this bar, so this returns null
 				// and the toolbar reports itself as not visible.
-				Syncfusion.Windows.Forms.Tools.CommandBar countrol = _toolBarManager.GetBarControl(_internalBar);
+				Syncfusion.Windows.Forms.Tools.CommandBar barControl = _toolBarManager.GetBarControl(_internalBar);
 					
-				if(countrol != null)
+				if(barControl != null)
 				{
-					barVisible = countrol.Visible;
+					barVisible = barControl.Visible;
 				}
 				return barVisible;
 			}
