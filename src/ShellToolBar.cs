@@ -566,7 +566,7 @@ namespace Sage.UI.AppShell
 			_item = new Syncfusion.Windows.Forms.Tools.XPMenus.ComboBoxBarItem();
 			// A combo raises its message on Click, the same way a button does; it does not raise
 			// one on a change of text.
-			_item.Click += new EventHandler(OnToolBarButtonClick);
+			_item.Click += new EventHandler(OnToolBarComboClick);
 			_item.ImageList = _host.SmallAppImages;
 			_item.ImageIndex = imageIndex;
 			_item.PaintStyle = Syncfusion.Windows.Forms.Tools.XPMenus.PaintStyle.TextOnly;
@@ -575,7 +575,7 @@ namespace Sage.UI.AppShell
 			_host.BarManager.Items.Add( _item );
 		}
 
-		#region ToolBarButton Methods
+		#region ToolBarComboBox Methods
 
 		public string ID
 		{
@@ -710,7 +710,7 @@ namespace Sage.UI.AppShell
 
 		}
 
-		void OnToolBarButtonClick(object sender, EventArgs arguments)
+		void OnToolBarComboClick(object sender, EventArgs arguments)
 		{
 			IMessageTypeDescriptor messageDesc = new MessageTypeDescriptor();
 			messageDesc.MessageId = _messageID;
